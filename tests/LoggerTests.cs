@@ -24,6 +24,7 @@ namespace iMonDisplayPluginCommon.Tests
             String[] lines = File.ReadAllLines(path);
             Assert.Single(lines);
             Assert.EndsWith(" while enabled", lines[0]);
+            File.Delete(path);
         }
     }
 }
