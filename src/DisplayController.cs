@@ -651,6 +651,7 @@ namespace iMonDisplayPluginHelper
             {
                 if (disposing)
                 {
+                    SystemEvents.PowerModeChanged -= OnPowerChange;
                     mTimer250ms.Elapsed -= OnUpdateOrangeIcon;
                     mTimer250ms.Enabled = false;
                     mTimer250ms.Dispose();

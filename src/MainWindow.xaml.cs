@@ -111,11 +111,14 @@ namespace iMonDisplayPluginHelper
 
                 // Carries a partial command across reads until its "\n" arrives.
                 string request = string.Empty;
+                // Keeps the bytes of a character split across reads until the rest arrives.
+                Decoder decoder = Encoding.UTF8.GetDecoder();
 
                 using (NetworkStream stream = tcpClient.GetStream())
                 {
                     bool done = false;
                     byte[] buffer = new byte[4096];
+                    char[] chars = new char[Encoding.UTF8.GetMaxCharCount(4096)];
 
                     while (!done)
                     {
@@ -129,7 +132,7 @@ namespace iMonDisplayPluginHelper
 
                             if (numRead > 0)
                             {
-                                request += System.Text.Encoding.UTF8.GetString(buffer, 0, numRead);
+                                request += new string(chars, 0, decoder.GetChars(buffer, 0, numRead, chars, 0));
                                 ParseRequest(ref request);
                                 // Select removes from each list every socket that is not in that
                                 // state, so the client is added back to keep watching it for
