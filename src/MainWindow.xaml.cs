@@ -118,7 +118,7 @@ namespace iMonDisplayPluginHelper
                 {
                     bool done = false;
                     byte[] buffer = new byte[4096];
-                    char[] chars = new char[Encoding.UTF8.GetMaxCharCount(4096)];
+                    char[] chars = new char[Encoding.UTF8.GetMaxCharCount(buffer.Length)];
 
                     while (!done)
                     {
