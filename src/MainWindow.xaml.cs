@@ -128,7 +128,7 @@ namespace iMonDisplayPluginHelper
 
                         if (readDs.Count > 0)
                         {
-                            int numRead = stream.Read(buffer, 0, 4096);
+                            int numRead = stream.Read(buffer, 0, buffer.Length);
 
                             if (numRead > 0)
                             {
